@@ -1,0 +1,11 @@
+using System;
+
+namespace Bongo
+{
+	public static class StaticData
+	{
+
+		public static String AppToInstall = String.Empty;
+
+	}
+}

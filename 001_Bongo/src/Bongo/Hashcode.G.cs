@@ -1,0 +1,31 @@
+using Bongo;
+
+using System;
+
+namespace Bongo
+{
+	public static class Hash
+	{
+
+		public static String CreateSalt(String UserName)
+		{
+			return "test";
+		}
+
+		public static String HashPassword(String Salt, String Password)
+		{
+			return "password";
+		}
+
+		public static UInt64 CalculateHash(String read)
+		{
+			UInt64 hashedValue = 3074457345618258791ul;
+			for (int i = 0; i < read.Length; i++)
+			{
+				hashedValue += read[i];
+				hashedValue *= 3074457345618258799ul;
+			}
+			return hashedValue;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace Bongo
+{
+    public class MyEntry : Entry
+    {
+        public MyEntry()
+        {
+        }
+    }
+}
