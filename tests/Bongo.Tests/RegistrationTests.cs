@@ -37,6 +37,15 @@ namespace Bongo.Tests
 			Phone.Click("REGISTER MY BONGO ACCOUNT");
 		}
 
+		static string RegisterNewUser()
+		{
+			var email = Guid.NewGuid() + "@example.com";
+			Launch("");
+			Register(email, "pw");
+			Until(() => Phone.Shown is SpringboardPage);
+			return email;
+		}
+
 		[Fact]
 		public void FormStatusFollowsItsRulesAndRegisterWaitsForACompleteForm()
 		{
@@ -83,10 +92,7 @@ namespace Bongo.Tests
 		[Fact]
 		public void RegisterSavesTheEmailAndOpensTheSpringboard()
 		{
-			var email = Guid.NewGuid() + "@example.com";
-			Launch("");
-			Register(email, "pw");
-			Until(() => Phone.Shown is SpringboardPage);
+			var email = RegisterNewUser();
 			Assert.Contains("dialog (success): You have been registered...", Screen);
 			Assert.Equal(email, Settings.Email);
 		}
@@ -94,10 +100,7 @@ namespace Bongo.Tests
 		[Fact]
 		public void RegisterFailsForATakenEmailAndWithoutTheServer()
 		{
-			var email = Guid.NewGuid() + "@example.com";
-			Launch("");
-			Register(email, "pw");
-			Until(() => Phone.Shown is SpringboardPage);
+			var email = RegisterNewUser();
 			Launch("");
 			Register(email, "other");
 			Until(() => Screen.Contains("dialog (error): Registration Failed. Please try again."));
@@ -125,10 +128,7 @@ namespace Bongo.Tests
 		[Fact]
 		public void LoginNeedsTheRegisteredPassword()
 		{
-			var email = Guid.NewGuid() + "@example.com";
-			Launch("");
-			Register(email, "pw");
-			Until(() => Phone.Shown is SpringboardPage);
+			var email = RegisterNewUser();
 			Launch("");
 			Phone.Click("Tap here if already registered");
 			Phone.Type("Email Address", email);
