@@ -82,12 +82,13 @@ namespace AndroidHost
 			{
 				var words = line.Trim().Split(' ', 2);
 				var argument = words.Length > 1 ? words[1] : "";
+				var typed = argument.Split(" = ", 2);
 				try
 				{
 					switch (words[0])
 					{
 						case "click": Click(argument); break;
-						case "type": Type(argument.Split(" = ")[0], argument.Split(" = ", 2)[1]); break;
+						case "type": Type(typed[0], typed[1]); break;
 						case "complete": Complete(argument); break;
 						case "tap": Tap(argument); break;
 						case "row": TapRow(int.Parse(argument)); break;
