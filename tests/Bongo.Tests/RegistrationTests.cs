@@ -132,9 +132,12 @@ namespace Bongo.Tests
 			Launch("");
 			Phone.Click("Tap here if already registered");
 			Phone.Type("Email Address", email);
-			Phone.Type("Password", "wrong");
 			Phone.Click("LOGIN TO BONGO");
 			Until(() => Screen.Contains("dialog (error): Login Failed. Please try again..."));
+			Assert.IsType<LoginPage>(Phone.Shown);
+			Phone.Type("Password", "wrong");
+			Phone.Click("LOGIN TO BONGO");
+			Until(() => Screen.Split("dialog (error): Login Failed. Please try again...").Length == 3);
 			Assert.IsType<LoginPage>(Phone.Shown);
 			Phone.Type("Password", "pw");
 			Phone.Click("LOGIN TO BONGO");
