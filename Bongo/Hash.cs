@@ -17,12 +17,12 @@ namespace Bongo
 			return "password";
 		}
 
-		public static UInt64 CalculateHash(String read)
+		public static UInt64 CalculateHash(String text)
 		{
 			UInt64 hashedValue = 3074457345618258791ul;
-			for (int i = 0; i < read.Length; i++)
+			for (int i = 0; i < text.Length; i++)
 			{
-				hashedValue += read[i];
+				hashedValue += text[i];
 				hashedValue *= 3074457345618258799ul;
 			}
 			return hashedValue;

@@ -61,8 +61,8 @@ namespace Bongo
 		{
 			//Handle the item tapped
 			Message mSel = (Message)lvMessages.SelectedItem;
-			var holidayPage = new InfoOpenedPage(mSel);
-			Navigation.PushAsync(holidayPage);
+			var infoOpenedPage = new InfoOpenedPage(mSel);
+			Navigation.PushAsync(infoOpenedPage);
 			lvMessages.SelectedItem = null;
 		}
 	}

@@ -32,16 +32,16 @@ namespace Bongo
 		async void AttemptLogin()
 		{
 			UserDialogs.Instance.ShowLoading("Attempting Login", MaskType.Black);
-			BongoLogin log = new BongoLogin();
-			log.Email = eEmail.Text;
-			log.PasswordHash = Hash.CalculateHash(ePassword.Text).ToString();
+			BongoLogin login = new BongoLogin();
+			login.Email = eEmail.Text;
+			login.PasswordHash = Hash.CalculateHash(ePassword.Text).ToString();
 			string url = "https://api.loginservice.example/api/bongologin";
 			string json = string.Empty;
 			bool isLogged = false;
 
 			try
 			{
-				json = await url.PostJsonAsync(log).ReceiveString();
+				json = await url.PostJsonAsync(login).ReceiveString();
 			}
 			catch (Exception)
 			{

@@ -12,7 +12,7 @@ namespace Bongo
 		{
 			InitializeComponent ();
 			NavigationPage.SetHasNavigationBar (this, false);
-			RegisterMC ();
+			RegisterTileTaps ();
 			ConfigureTimer ();
 		}
 
@@ -34,20 +34,20 @@ namespace Bongo
 			});
 		}
 
-		void RegisterMC()
+		void RegisterTileTaps()
 		{
-			var tgrm = new TapGestureRecognizer ();
-			tgrm.Tapped += (sender, e) =>
+			var tileTapped = new TapGestureRecognizer ();
+			tileTapped.Tapped += (sender, e) =>
 			{
 				AnimateAndActionSender(sender);
 			};
 
-			slSendMoney.GestureRecognizers.Add(tgrm);
-			slDialer.GestureRecognizers.Add(tgrm);
-			slLocate.GestureRecognizers.Add(tgrm);
-			slInfo.GestureRecognizers.Add(tgrm);
-			slShop.GestureRecognizers.Add(tgrm);
-			slDownloads.GestureRecognizers.Add(tgrm);
+			slSendMoney.GestureRecognizers.Add(tileTapped);
+			slDialer.GestureRecognizers.Add(tileTapped);
+			slLocate.GestureRecognizers.Add(tileTapped);
+			slInfo.GestureRecognizers.Add(tileTapped);
+			slShop.GestureRecognizers.Add(tileTapped);
+			slDownloads.GestureRecognizers.Add(tileTapped);
 		}
 
 		async void AnimateAndActionSender(object sender)
