@@ -22,7 +22,7 @@ namespace Bongo.Droid
 
             UserDialogs.Init(this);
 
-            Xamarin.Forms.Forms.Init(this, bundle);
+            Forms.Init(this, bundle);
 
             Forms.SetTitleBarVisibility(AndroidTitleBarVisibility.Never);
 

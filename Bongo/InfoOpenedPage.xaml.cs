@@ -4,7 +4,7 @@ namespace Bongo
 {
 	public partial class InfoOpenedPage : ContentPage
 	{
-		Message _m = new Message();
+		Message _m;
 		public InfoOpenedPage (Message m)
 		{
 			InitializeComponent ();

@@ -57,7 +57,7 @@ namespace Bongo
 		void Handle_ItemSelected(object sender, SelectedItemChangedEventArgs e)
 		{
 		}
-		void Handle_ItemTapped(object sender, Xamarin.Forms.ItemTappedEventArgs e)
+		void Handle_ItemTapped(object sender, ItemTappedEventArgs e)
 		{
 			//Handle the item tapped
 			Message mSel = (Message)lvMessages.SelectedItem;

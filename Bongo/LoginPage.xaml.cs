@@ -37,7 +37,6 @@ namespace Bongo
 			login.PasswordHash = Hash.CalculateHash(ePassword.Text).ToString();
 			string url = "https://api.loginservice.example/api/bongologin";
 			string json = string.Empty;
-			bool isLogged = false;
 
 			try
 			{
@@ -47,16 +46,16 @@ namespace Bongo
 			{
 			}
 
-			if (json.ToString().Contains("@"))
+			if (json.Contains("@"))
 			{
-				Bongo.Helpers.Settings.Email = json.ToString();
+				Bongo.Helpers.Settings.Email = json;
 
-				Acr.UserDialogs.UserDialogs.Instance.ShowSuccess("You are logged in...", 1500);
+				UserDialogs.Instance.ShowSuccess("You are logged in...", 1500);
 				MessagingCenter.Send<LoginPage>(this, "GotoSpringboard");
 			}
 			else
 			{
-				Acr.UserDialogs.UserDialogs.Instance.ShowError("Login Failed. Please try again...", 3000);
+				UserDialogs.Instance.ShowError("Login Failed. Please try again...", 3000);
 			}
 		}
 		void BtnLostPasswordClicked (object sender, EventArgs e)

@@ -20,7 +20,7 @@ namespace Bongo
                 var assembly = typeof(ViewEulaPage).GetTypeInfo().Assembly;
                 Stream stream = assembly.GetManifestResourceStream("Bongo.EULA.txt");
                 string text = string.Empty;
-                using (var reader = new System.IO.StreamReader(stream))
+                using (var reader = new StreamReader(stream))
                 {
                     text = reader.ReadToEnd();
                 }
